@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PersistGameObjectForever : MonoBehaviour
+{
+    void Start()
+    {
+        DontDestroyOnLoad (gameObject);
+    }
+}
