@@ -21,6 +21,13 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	
 	public int scoreMultiplier;
 	
+	/// <summary>
+	/// Seconds of running play per level.
+	/// </summary>
+	public float levelPeriod;
+	int _level;
+	float _levelTimer;
+	
 	static GameState _instance;
 	
 	GameObject _pauseScreenClone;
@@ -50,6 +57,7 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	void Reset() {
 		scoreMultiplier = 1;
 		paused = false;
+		levelPeriod = 30.0f;
 	}
 		
 	public void OuyaMenuButtonUp() {
@@ -85,11 +93,15 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 		foreach (GameObject emitterObject in emitterObjects) {
 			emitters.Add(emitterObject.GetComponent<EmitAlienPeriodically>());
 		}
+		
+		// Level 1 starts on the first update, once every emitter has started.
+		_level = 0;
+		_levelTimer = 0.0f;
 	}
 	
 	void OnDestroy() {
 		if (OuyaSDK.IsOUYA()) {
-			OuyaSDK.registerMenuButtonUpListener(this);
+			OuyaSDK.unregisterMenuButtonUpListener(this);
 		}
 		_instance = null;
 	}
@@ -131,6 +143,24 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 			_pauseScreenClone = null;
 		}
 		
+	}
+	
+	void Update() {
+		if (_gameOver) {
+			return;
+		}
+		
+		// Game speed is zero while paused, so only running play counts.
+		_levelTimer -= Time.deltaTime * gameSpeedScaler;
+		if (_levelTimer <= 0.0f) {
+			_level++;
+			_levelTimer = levelPeriod;
+			
+			SendMessage("GameLevelChange", _level);
+			foreach (EmitAlienPeriodically emitter in emitters) {
+				emitter.SendMessage("GameLevelChange", _level);
+			}
+		}
 	}
 	
 	public long AddToScore(long value) {		
