@@ -49,6 +49,15 @@ static class Play {
 	}
 
 	/// <summary>
+	/// Aliens pass through the turrets, so the game outlasts them.
+	/// </summary>
+	public static void Shield() {
+		foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret")) {
+			turret.GetComponent<BoxCollider>().enabled = false;
+		}
+	}
+
+	/// <summary>
 	/// A still alien from the emitter's prefab at the given place.
 	/// </summary>
 	public static AlienState Alien(float x, float y) {
