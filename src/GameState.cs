@@ -26,6 +26,7 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	/// </summary>
 	public float levelPeriod;
 	int _level;
+	// Starts at zero, so level 1 begins on the first update, once every emitter has started.
 	float _levelTimer;
 	
 	static GameState _instance;
@@ -93,10 +94,6 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 		foreach (GameObject emitterObject in emitterObjects) {
 			emitters.Add(emitterObject.GetComponent<EmitAlienPeriodically>());
 		}
-		
-		// Level 1 starts on the first update, once every emitter has started.
-		_level = 0;
-		_levelTimer = 0.0f;
 	}
 	
 	void OnDestroy() {

@@ -92,10 +92,6 @@ namespace UnityEngine {
 
 		public Transform transform { get; private set; }
 
-		public bool activeSelf {
-			get { return _active; }
-		}
-
 		internal bool live {
 			get { return _active && !destroyed; }
 		}
