@@ -317,17 +317,11 @@ namespace UnityEngine {
 		}
 
 		internal static object GetMember(object target, string name) {
-			PropertyInfo property = target.GetType().GetProperty(name);
-			return property != null ? property.GetValue(target) : target.GetType().GetField(name).GetValue(target);
+			return target.GetType().GetField(name).GetValue(target);
 		}
 
 		internal static void SetMember(object target, string name, object value) {
-			PropertyInfo property = target.GetType().GetProperty(name);
-			if (property != null) {
-				property.SetValue(target, value);
-			} else {
-				target.GetType().GetField(name).SetValue(target, value);
-			}
+			target.GetType().GetField(name).SetValue(target, value);
 		}
 
 		/// <summary>
