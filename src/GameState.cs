@@ -18,6 +18,8 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	public GameObject gameOverObject;
 	public GameObject pauseScreenObject;
 	float _debounce;
+	// P is down for one frame only, so Update keeps it for the next fixed step.
+	bool _pauseKeyPressed;
 	
 	public int scoreMultiplier;
 	
@@ -128,9 +130,10 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 		InputControl startControl = activeDevice.GetControl(InputControlType.Start);
 		
 		// Runs after the Action1 check, so Action1 and Start in one frame toggle paused twice.
-		if (Input.GetKeyDown(KeyCode.P) || startControl.WasPressed) {
+		if (_pauseKeyPressed || startControl.WasPressed) {
 			paused = !paused;
 		}
+		_pauseKeyPressed = false;
 		
 		// The pause screen clone always follows the paused flag, whichever input changed it.
 		if (paused && _pauseScreenClone == null && pauseScreenObject != null) {
@@ -143,6 +146,7 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	}
 	
 	void Update() {
+		_pauseKeyPressed |= Input.GetKeyDown(KeyCode.P);
 		if (_gameOver) {
 			return;
 		}
@@ -221,6 +225,8 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	}
 	
 	void FadeInMusic(AudioSource _audio) {
+		// Only one fade runs at a time, so a pause during a fade does not leave two fighting.
+		StopAllCoroutines();
 		StartCoroutine(FadeMusicUp(_audio));
 	}
 	
@@ -236,6 +242,7 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 	}
 	
 	void FadeOutMusic(AudioSource _audio) {
+		StopAllCoroutines();
 		StartCoroutine(FadeMusicDown(_audio));
 	}
 	

@@ -17,6 +17,11 @@ public class GameStickLeaderboards : MonoBehaviour {
 		tk2dTextMesh textMesh = GameObject.Find("LeaderboardUnavailable").GetComponent<tk2dTextMesh>();
 		SetTextMeshAlpha(textMesh, 0);
 	}
+	
+	void OnDestroy () {
+		PlayJamUnity.PlayJamServices.events.OnLeaderBoardGetTop50Success -= this.MyOnLeaderboardGetTop50Success;
+		PlayJamUnity.PlayJamServices.events.OnDatabaseFailed -= this.OnDatabaseFailed;
+	}
 
 	/// <summary>
 	/// Color alpha is a float from 0 to 1, so 255 gives full opacity and 0 hides the text.

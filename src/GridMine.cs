@@ -8,6 +8,7 @@ public class GridMine : MonoBehaviour
     public AudioClip explodeSound;
 
     float _timer;
+    bool _exploded;
 
     void Reset()
     {
@@ -36,6 +37,12 @@ public class GridMine : MonoBehaviour
 
     public void Boom()
     {
+        // Destroy acts at the end of the frame, so the fuse and a collision may both call this.
+        if (_exploded) {
+            return;
+        }
+        _exploded = true;
+
         // Send the shrapnel! 8 of them! pew! pew! pew!
         Fire (1.0f, 0.0f);//E
         Fire (1.0f, 1.0f);//NE

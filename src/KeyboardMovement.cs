@@ -49,7 +49,8 @@ public class KeyboardMovement : MonoBehaviour
 
         // if we didn't account for mixing different effects, it might be up to twice the speed...
         if (_speedX != 0.0f || _speedY != 0.0f) { 
-            transform.position = new Vector3(_speedX + transform.position.x, _speedY + transform.position.y, transform.position.z); 
+            float scale = GameState.Instance.gameSpeedScaler;
+            transform.position = new Vector3(_speedX * scale + transform.position.x, _speedY * scale + transform.position.y, transform.position.z); 
         }
     }
 
@@ -81,6 +82,6 @@ public class KeyboardMovement : MonoBehaviour
         if (speed < -topSpeed) {
             speed = -topSpeed;
         }
-        return speed * GameState.Instance.gameSpeedScaler;
+        return speed;
     }
 }

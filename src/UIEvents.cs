@@ -7,11 +7,18 @@ public class UIEvents : MonoBehaviour
     GameObject _confirmCloneObject;
     bool _startingGame;
     bool _mightExit;
+    // Escape is down for one frame only, so Update keeps it for the next fixed step.
+    bool _escapePressed;
 
     void Start ()
     {
         _startingGame = false;
         _mightExit = false;
+    }
+
+    void Update ()
+    {
+        _escapePressed |= Input.GetKeyDown (KeyCode.Escape);
     }
 
     void FixedUpdate ()
@@ -22,7 +29,7 @@ public class UIEvents : MonoBehaviour
             if (InControl.InputManager.ActiveDevice.Action1.WasPressed) {
                 // PLAY!
                 PlayGame ();
-            } else if (Input.GetKeyDown (KeyCode.Escape)) {
+            } else if (_escapePressed) {
                 _mightExit = true;
             }
         } else if (InControl.InputManager.ActiveDevice.Action1.WasPressed) {
@@ -32,6 +39,7 @@ public class UIEvents : MonoBehaviour
             // BACK TO GAME!
             _mightExit = false;
         }
+        _escapePressed = false;
 
         if(_mightExit && _confirmCloneObject == null && confirmExitScreenObject != null) {
             // add confirm object

@@ -158,7 +158,7 @@ public class GameTests {
 	public void PStartAndTheMenuButtonPauseAction1ResumesAndAction2GoesToTheCover() {
 		Play.ToMainGame();
 		GameObject top = Play.Find("TopTurret");
-		Play.Lines("P");
+		Play.Lines("P", "1");
 		Assert.True(GameState.Instance.paused);
 		Assert.Equal(0.0f, GameState.Instance.gameSpeedScaler);
 		Assert.Equal(1, Play.Count("PauseScreen(Clone)"));
@@ -177,6 +177,12 @@ public class GameTests {
 		Play.Lines("Action1", "1", "Menu");
 		Assert.True(GameState.Instance.paused);
 		Assert.Equal(1, Play.Count("PauseScreen(Clone)"));
+
+		// P counts once in a frame that runs two physics steps.
+		Play.ToMainGame();
+		Engine.frameTime = 0.04f;
+		Play.Lines("P", "1");
+		Assert.True(GameState.Instance.paused);
 	}
 
 	[Fact]

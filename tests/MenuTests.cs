@@ -28,13 +28,19 @@ public class MenuTests {
 		Assert.Equal("Main Game", Application.loadedLevelName);
 
 		Play.ToCover();
-		Play.Lines("Escape");
+		Play.Lines("Escape", "1");
 		Assert.Equal(1, Play.Count("ConfirmExit(Clone)"));
 		Play.Lines("Action2", "1");
 		Assert.Equal(0, Play.Count("ConfirmExit(Clone)"));
 		Assert.Equal("Cover", Application.loadedLevelName);
-		Play.Lines("Escape", "Action1");
+		Play.Lines("Escape", "1", "Action1");
 		Assert.True(Engine.quit);
+
+		// Escape counts even in a frame that runs no physics step.
+		Play.ToCover();
+		Engine.frameTime = 0.01f;
+		Play.Lines("Escape", "1");
+		Assert.Equal(1, Play.Count("ConfirmExit(Clone)"));
 	}
 
 	[Fact]

@@ -31,6 +31,15 @@ namespace UnityEngine {
 		internal static int frameCount;
 
 		/// <summary>
+		/// Seconds a frame takes, 0.02 unless a test sets it. Physics steps stay 0.02 s apart, so a
+		/// frame runs as many FixedUpdate steps as are due: none, one or several, as in Unity.
+		/// </summary>
+		internal static float frameTime;
+		internal static double time;
+		static double _stepped;
+		internal static bool stepping;
+
+		/// <summary>
 		/// Set by Application.Quit.
 		/// </summary>
 		public static bool quit { get; internal set; }
@@ -59,6 +68,9 @@ namespace UnityEngine {
 			levelToLoad = null;
 			loadedLevel = null;
 			frameCount = 0;
+			frameTime = Time.fixedDeltaTime;
+			time = 0.0;
+			_stepped = 0.0;
 			quit = false;
 			Random.Seed(1);
 			PlayerPrefs.values.Clear();
@@ -104,6 +116,7 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			frameCount++;
+			time += frameTime;
 			foreach (GameObject gameObject in sceneObjects) {
 				foreach (Component component in gameObject.components.ToArray()) {
 					StartIfNew(component);
@@ -114,8 +127,11 @@ namespace UnityEngine {
 			foreach (Action action in later) {
 				action();
 			}
-			Broadcast("FixedUpdate");
-			Physics();
+			for (stepping = true; _stepped + Time.fixedDeltaTime <= time + 0.0001; _stepped += Time.fixedDeltaTime) {
+				Broadcast("FixedUpdate");
+				Physics();
+			}
+			stepping = false;
 			Broadcast("Update");
 			Holoville.HOTween.HOTween.Step(Time.deltaTime);
 			RunCoroutines();
@@ -245,6 +261,14 @@ namespace UnityEngine {
 				_routines.Add(routine);
 			}
 			return new Coroutine();
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner) {
+			foreach (Routine routine in _routines) {
+				if (ReferenceEquals(routine.owner, owner)) {
+					routine.owner = null;
+				}
+			}
 		}
 
 		static bool Advance(Routine routine) {

@@ -249,6 +249,10 @@ namespace UnityEngine {
 			}
 			return Engine.StartCoroutine(this, routine);
 		}
+
+		public void StopAllCoroutines() {
+			Engine.StopCoroutines(this);
+		}
 	}
 
 	public class MissingReferenceException : Exception {

@@ -161,12 +161,17 @@ namespace UnityEngine {
 	/// </summary>
 	public static class Time {
 
+		internal const float fixedDeltaTime = 0.02f;
+
+		/// <summary>
+		/// The physics step inside FixedUpdate, else the frame's time.
+		/// </summary>
 		public static float deltaTime {
-			get { return 0.02f; }
+			get { return Engine.stepping ? fixedDeltaTime : Engine.frameTime; }
 		}
 
 		public static float time {
-			get { return Engine.frameCount * 0.02f; }
+			get { return (float)Engine.time; }
 		}
 
 		public static int frameCount {
