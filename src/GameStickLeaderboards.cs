@@ -28,7 +28,7 @@ public class GameStickLeaderboards : MonoBehaviour {
 	/// </summary>
 	void SetTextMeshAlpha(tk2dTextMesh _textMesh, int _alpha) {
 		Color color = _textMesh.color;
-		color.a = (byte) _alpha;
+		color.a = _alpha;
 		_textMesh.color = color;
 		_textMesh.Commit();
 	}
