@@ -126,11 +126,8 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 			paused = false;
 		}
 		
-		InputDevice activeDevice = InputManager.ActiveDevice;
-		InputControl startControl = activeDevice.GetControl(InputControlType.Start);
-		
 		// Runs after the Action1 check, so Action1 and Start in one frame toggle paused twice.
-		if (_pauseKeyPressed || startControl.WasPressed) {
+		if (_pauseKeyPressed || InputManager.ActiveDevice.GetControl(InputControlType.Start).WasPressed) {
 			paused = !paused;
 		}
 		_pauseKeyPressed = false;
@@ -212,7 +209,7 @@ public class GameState : MonoBehaviour, OuyaSDK.IMenuButtonUpListener {
 		SaveAllTimeBest();
 		
 		if (gameOverObject != null) {
-			GameObject gameOverClone = Instantiate(gameOverObject) as GameObject;
+			Instantiate(gameOverObject);
 			
 			GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
 			if (gameController != null) {
