@@ -89,9 +89,7 @@ public class EmitAlienPeriodically : PeriodicAction {
 			reducedLevel -= startLevel - 1;
 		}
 		
-		bool gapLevel = !((reducedLevel - 1) % everyNLevel == 0);
-		
-		return gapLevel;
+		return !((reducedLevel - 1) % everyNLevel == 0);
 	}
 	
 	public int stockCount {
