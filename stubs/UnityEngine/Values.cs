@@ -157,7 +157,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// Every frame lasts a fixed 0.02 s.
+	/// Physics steps last a fixed 0.02 s; frames last Engine.frameTime.
 	/// </summary>
 	public static class Time {
 
